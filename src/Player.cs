@@ -302,7 +302,7 @@ public class Player : MonoBehaviour {
 
     /// <summary>
     /// One face per card, picked with the level's weights: GCA for card 8, CCA for the rest. A roll
-    /// of 1 to 100 picks the first j whose running sum is above it.
+    /// of 1 to 100 picks the first j whose running sum reaches it.
     /// </summary>
     private void choiceFaceInit(int AInum, Card target) {
         List<int> GCA = DiffucultyData.Instance.getDiffData(AInum).getGCA();
@@ -316,9 +316,9 @@ public class Player : MonoBehaviour {
                 int sum = 0;
                 for (int j = 0; j < CCA.Count; j++) {
                     sum += CCA[j];
-                    // With a strict compare a roll equal to the full sum adds no face, so later
-                    // cards shift; switchface falls back to face 0 past the end.
-                    if (rand < sum) {
+                    // A roll equal to the running sum picks that face, so a roll of 100 still
+                    // adds one.
+                    if (rand <= sum) {
                         choiceFace.Add(j);
                         break;
                     }
@@ -329,7 +329,7 @@ public class Player : MonoBehaviour {
                 int sum = 0;
                 for (int j = 0; j < GCA.Count; j++) {
                     sum += GCA[j];
-                    if (rand < sum) {
+                    if (rand <= sum) {
                         choiceFace.Add(j);
                         break;
                     }
