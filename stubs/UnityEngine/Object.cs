@@ -35,7 +35,7 @@ namespace UnityEngine
             copy.name = original.name + "(Clone)";
             copy.transform.position = position;
             copy.transform.rotation = rotation;
-            copy.Activate(true);
+            if (copy.activeSelf) copy.Activate(true);
             return copy;
         }
 
@@ -113,7 +113,6 @@ namespace UnityEngine
         // Wakes and enables (or disables) the behaviours of this object and its active children.
         internal void Activate(bool active)
         {
-            if (!activeSelf) return;
             foreach (MonoBehaviour b in components.OfType<MonoBehaviour>().ToList())
             {
                 if (active && !b.awoken)
@@ -123,7 +122,7 @@ namespace UnityEngine
                 }
                 if (b.enabled) b.Send(active ? "OnEnable" : "OnDisable");
             }
-            foreach (Transform child in transform.children.ToList()) child.gameObject.Activate(active);
+            foreach (Transform child in transform.children.Where(c => c.gameObject.activeSelf).ToList()) child.gameObject.Activate(active);
         }
 
         public T GetComponent<T>()
