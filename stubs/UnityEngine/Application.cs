@@ -10,9 +10,7 @@ namespace UnityEngine
 {
     public enum SystemLanguage
     {
-        Chinese,
         English,
-        Japanese,
         Korean
     }
 

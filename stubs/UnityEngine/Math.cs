@@ -14,7 +14,7 @@ namespace UnityEngine
 
         public static Vector3 one { get { return new Vector3(1f, 1f, 1f); } }
 
-        public float magnitude { get { return MathF.Sqrt(x * x + y * y + z * z); } }
+        internal float magnitude { get { return MathF.Sqrt(x * x + y * y + z * z); } }
 
         public Vector3 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
 

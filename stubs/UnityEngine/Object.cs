@@ -88,7 +88,7 @@ namespace UnityEngine
 
         public GameObject gameObject { get { return this; } }
 
-        public bool activeInHierarchy
+        internal bool activeInHierarchy
         {
             get { return activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
         }
