@@ -228,7 +228,11 @@ public class Match
             int pick = Choose(Seats[seat] + " reaches for your cards. Skill? "
                 + string.Join(", ", open.Select(i => (i + 1) + " " + Skills[i])) + ", or an empty line to cancel", 3, true);
             // At the end of input the choice is random among the open skills and cancel.
-            if (inputEnded) pick = UnityEngine.Random.Range(-1, open.Count) is int r && r >= 0 ? open[r] : -1;
+            if (inputEnded)
+            {
+                int r = UnityEngine.Random.Range(-1, open.Count);
+                pick = r >= 0 ? open[r] : -1;
+            }
             if (pick >= 0 && open.Contains(pick))
             {
                 scene.Status.Skill_Btns(pick);
