@@ -190,7 +190,7 @@ namespace UnityEngine
 
         public string tag { get { return gameObject.tag; } }
 
-        public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
+        public override string name { get { return gameObject.name; } }
 
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
 
@@ -246,7 +246,7 @@ namespace UnityEngine
         internal readonly List<Transform> children = new List<Transform>();
         Vector3 m_Euler;
 
-        public Transform parent { get; private set; }
+        internal Transform parent { get; private set; }
 
         public Vector3 localPosition { get; set; }
 
