@@ -20,11 +20,10 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        readonly Dictionary<string, float> floats = new Dictionary<string, float>();
-
         public Color color { get; set; } = Color.white;
 
-        public void SetFloat(string name, float value) { floats[name] = value; }
+        /// <summary>No shader runs here, so nothing reads the value.</summary>
+        public void SetFloat(string name, float value) { }
     }
 
     public class Renderer : Component
