@@ -8,7 +8,7 @@ using UnityEngine;
 /// </summary>
 public class DiffucultyData
 {
-    public const string FilePath = "Difficulty/DifficultyData.csv";
+    public const string FilePath = "Difficulty/DifficultyData";
     private static DiffucultyData m_Instance;
     private Dictionary<int, LevelData> m_Levels = new Dictionary<int, LevelData>();
 

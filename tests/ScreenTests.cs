@@ -198,7 +198,7 @@ public class MenuTests : GameTest
         Assert.True(!menu.MainPanel.activeSelf && menu.LanguagePanel.activeSelf);
         menu.OnLanuageSelectBtn(4);
         Assert.Equal(4, UserDataHelper.Instatce.GetIntUserDataByKey(UserDataHelper.LanuageSelect));
-        Assert.Equal("Language changed.", Box(menu).MyText.text);
+        Assert.Equal("言語を変更しました。", Box(menu).MyText.text);
         Assert.True(menu.MessageBox.activeSelf && Box(menu).Modes[2].activeSelf);
         menu.OnCloseOptionBtn();
         Assert.False(menu.OptioneBox.activeSelf);
@@ -453,12 +453,12 @@ public class DataTests : GameTest
     public void TextComesFromTheStoredLanguageElseColumnThreeForEnglishElseColumnOne()
     {
         Assert.Equal(3, Localization.Instance.GetLocaLanguage());
-        Assert.Equal("Go on, take it.", Localization.Instance.GetLocalizationDataByID(384));
+        Assert.Equal("Doubt", Localization.Instance.GetLocalizationDataByID(375));
         Application.systemLanguage = SystemLanguage.Korean;
         Assert.Equal(1, Localization.Instance.GetLocaLanguage());
         UserDataHelper.Instatce.SetIntUserDataByKey(UserDataHelper.LanuageSelect, 2);
         Assert.Equal(2, Localization.Instance.GetLocaLanguage());
-        Assert.Equal("Doubt", Localization.Instance.GetLocalizationDataByID(375));
+        Assert.Equal("의심", Localization.Instance.GetLocalizationDataByID(375));
     }
 
     [Fact]

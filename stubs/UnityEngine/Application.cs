@@ -134,13 +134,9 @@ namespace UnityEngine
         public static Object Load(string path)
         {
             string folder = Path.Combine(AppContext.BaseDirectory, "Resources");
-            string full = Path.Combine(folder, path);
-            if (!File.Exists(full))
-            {
-                string dir = Path.GetDirectoryName(full);
-                full = Directory.Exists(dir) ? Directory.GetFiles(dir, Path.GetFileName(full) + ".*").FirstOrDefault() : null;
-                if (full == null) return null;
-            }
+            string dir = Path.GetDirectoryName(Path.Combine(folder, path));
+            string full = Directory.Exists(dir) ? Directory.GetFiles(dir).FirstOrDefault(f => Path.GetFileNameWithoutExtension(f) == Path.GetFileName(path)) : null;
+            if (full == null) return null;
             string name = Path.GetFileNameWithoutExtension(full);
             if (full.EndsWith(".mat")) return new Material { name = name };
             return new TextAsset { name = name, text = File.ReadAllText(full) };
