@@ -108,7 +108,7 @@ public class MainGameScene
         scene.MakeAI(scene.AI_2_Hand, scene.AI_1, scene.PlayerObj, 1);
 
         // The heart's FSMs and audio are read in its Awake, so they come first.
-        GameObject heart = Make("Heart", null, Vector3.zero);
+        GameObject heart = Make("ScaleFSM", null, Vector3.zero);
         heart.AddComponent<PlayMakerFSM>();
         heart.AddComponent<AudioSource>();
         scene.Heart = heart.AddComponent<UI.HeartFsmManager>();

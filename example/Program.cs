@@ -67,7 +67,7 @@ public static class Program
             c.B = Blank("B").AddComponent<Image>();
         });
         output.WriteLine(chapter.Nums[2].activeSelf ? "Chapter: extra level"
-            : "Chapter " + (chapter.Nums[0].activeSelf ? chapter.s_B : chapter.B).sprite.name);
+            : "Chapter " + (chapter.Nums[0].activeSelf ? chapter.s_B.sprite.name : "1" + chapter.B.sprite.name));
         chapter.SendMessage("loadMainGame");
         EngineHost.Step(Frame);
         output.WriteLine("Loading " + Application.loadedLevelName);

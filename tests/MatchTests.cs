@@ -418,14 +418,14 @@ public class MatchEndTests : GameTest
     [Fact]
     public void TheExampleStartsAtTheSavedLevelAndPlaysAWholeMatch()
     {
-        UserDataHelper.Instatce.winCount = 4;
+        UserDataHelper.Instatce.winCount = 20;
         StringWriter output = new StringWriter();
         Assert.Equal(0, Program.Play(false, new StringReader(""), output));
         string story = output.ToString();
-        Assert.Contains("Chapter 2", story);
+        Assert.Contains("Chapter 10", story);
         Assert.Contains("Deal: your hand", story);
         bool won = story.Contains("You win the match");
-        Assert.Equal(won ? 5 : 4, UserDataHelper.Instatce.winCount);
+        Assert.Equal(won ? 21 : 20, UserDataHelper.Instatce.winCount);
         Assert.Equal(won ? "Chapter" : "GameOver", Application.loadedLevelName);
     }
 

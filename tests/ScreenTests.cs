@@ -14,15 +14,21 @@ public class TensionEffectTests : GameTest
     {
         MainGameScene scene = Dealt();
         AudioSource beat = scene.Heart.GetComponent<AudioSource>();
+        HutongGames.PlayMaker.FsmVariables times = scene.Heart.GetComponent<PlayMakerFSM>().FsmVariables;
+        float basic = scene.Heart.BasicTime;
         SetHand(scene.PlayerHand, 8, 1);
         SetHand(scene.AI_1_Hand, 2, 3);
         SetHand(scene.AI_2_Hand, 4, 5);
         EngineHost.Step(1f / 30f);
         Assert.Equal(1.5f, beat.pitch);
         Assert.Equal(1.5f, scene.Heart.HeartParticle.particleTimescale);
+        Assert.Equal(basic * 0.5f, times.GetFsmFloat("EnlargeTime").Value);
+        Assert.Equal((basic - 0.1f) * 0.5f, times.GetFsmFloat("ReduceTime").Value);
         SetHand(scene.PlayerHand, 6, 1);
         EngineHost.Step(1f / 30f);
         Assert.Equal(1f, beat.pitch);
+        Assert.Equal(basic, times.GetFsmFloat("EnlargeTime").Value);
+        Assert.Equal(basic - 0.1f, times.GetFsmFloat("ReduceTime").Value);
         SetHand(scene.AI_1_Hand);
         SetHand(scene.AI_2_Hand, 4);
         EngineHost.Step(1f / 30f);
