@@ -174,7 +174,7 @@ public class Card : MonoBehaviour
 		breakAndCheck = false;
 		// Only the first pair found per call is removed; isGetCard stays set so the next Update
 		// scans again for further pairs.
-		for (int i = 0; i < myCard.Count - 1; i++)
+		for (int i = 0; i < myCard.Count - 1 && !breakAndCheck; i++)
 		{
 			for (int j = i + 1; j < myCard.Count; j++)
 			{
@@ -376,7 +376,7 @@ public class Card : MonoBehaviour
 		if (myCard.Count == 2)
 		{
 			// For two cards a coin flip swaps them first; the loop below then still swaps each
-			// slot with a random one.
+			// slot with a random one at or after it.
 			bool flag = ((UnityEngine.Random.Range(0, 2) != 0) ? true : false);
 			if (flag)
 			{
@@ -387,7 +387,7 @@ public class Card : MonoBehaviour
 		}
 		for (int i = 0; i < myCard.Count; i++)
 		{
-			int index = UnityEngine.Random.Range(0, myCard.Count);
+			int index = UnityEngine.Random.Range(i, myCard.Count);
 			int value2 = myCard[i];
 			myCard[i] = myCard[index];
 			myCard[index] = value2;

@@ -132,8 +132,8 @@ public class Player : MonoBehaviour {
             }
 
 
-            // The hand drops by 1 while it is the player's turn and rises again after, but only if
-            // an opponent still has cards, so both moves match.
+            // The hand drops by 1 while it is the player's turn, if an opponent has cards, and rises
+            // again after only if it dropped, so both moves match.
             if (!isMoveOut) {
                 isMoveOut = true;
                 if (_target.getCount() != 0 || _nextTarget.getCount() != 0) {
@@ -205,7 +205,7 @@ public class Player : MonoBehaviour {
         else {
             if (isMoveOut) {
                 isMoveOut = false;
-                if(_target.getCount() != 0 ||  _nextTarget.getCount() != 0)
+                if(this.transform.localPosition.y < _thisPos.y)
                 { 
                     transform.localPosition = new Vector3(this.transform.localPosition.x, 
                         this.transform.localPosition.y + 1.0f, this.transform.localPosition.z);

@@ -171,14 +171,14 @@ public class SpinButtons : MonoBehaviour {
 
         for (int i = start; i < BtnObjs.Length; i++)
         {
-            BtnObjs[start].transform.SetSiblingIndex(order);
+            BtnObjs[i].transform.SetSiblingIndex(order);
             order--;
         }
             
 
         for (int j = start; j >= m_MinSwitch; j--)
         {
-            BtnObjs[start].transform.SetSiblingIndex(order);
+            BtnObjs[j].transform.SetSiblingIndex(order);
             order--;
         }
             

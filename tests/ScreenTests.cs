@@ -249,6 +249,8 @@ public class MenuTests : GameTest
         SpinButtons spin = Spin();
         Assert.Null(GameObject.Find("EndingBtn"));
         spin.UpArrow();
+        Assert.Equal(new[] { "Btn0", "Btn1", "Btn2", "Btn3", "Btn5", "Btn4" },
+            Enumerable.Range(0, 6).Select(i => spin.RotateObj.GetChild(i).name));
         EngineHost.Run(2f);
         Assert.Equal(321f, spin.RotateObj.localEulerAngles.y, 3);
         spin.UpArrow();
