@@ -113,8 +113,8 @@ public class AI_Hand_toPlayer : MonoBehaviour
 		Vector3 cardPos = _pickTarget.getCardPos(choice);
 		// Offset shrinks toward the right end of the hand: with 5 cards, choice 0 gives 0.3 +
 		// 0.125 * 4 = 0.8, choice 4 gives 0.3.
-		float num = ((_pickTarget.getCount() <= 1) ? 0.5f : 0.3f + 0.5f / (float)(_pickTarget.getCount() - 1) * (float)(_pickTarget.getCount() - (choice + 1)));
-		TargetPos = new Vector3(cardPos.x - num, cardPos.y, -7f);
+		float offset = (_pickTarget.getCount() <= 1) ? 0.5f : 0.3f + 0.5f / (_pickTarget.getCount() - 1) * (_pickTarget.getCount() - (choice + 1));
+		TargetPos = new Vector3(cardPos.x - offset, cardPos.y, -7f);
 		TargetPosDown = new Vector3(TargetPos.x, TargetPos.y - 0.3f, -7f);
 	}
 
@@ -127,28 +127,28 @@ public class AI_Hand_toPlayer : MonoBehaviour
 
 	public void skillBtnAffect(int skill_no)
 	{
-		int num = 0;
+		int rate = 0;
 		// Difficulty row index comes from the win count, or row 23 in DLC play; AI_1 reads one row
 		// lower.
-		int num2 = (UserData.UserDataHelper.Instatce.PlayDLC ? 23 : UserData.UserDataHelper.Instatce.winCount);
-		int num3 = ((nowUseAI.gameObject.name == "AI_1") ? (num2 - 1) : num2);
+		int level = UserData.UserDataHelper.Instatce.PlayDLC ? 23 : UserData.UserDataHelper.Instatce.winCount;
+		int row = (nowUseAI.gameObject.name == "AI_1") ? (level - 1) : level;
 		switch (skill_no)
 		{
 		case 0:
-			num = DiffucultyData.Instance.getDiffData(num3).Doubt;
+			rate = DiffucultyData.Instance.getDiffData(row).Doubt;
 			break;
 		case 1:
-			num = DiffucultyData.Instance.getDiffData(num3).Nervous;
+			rate = DiffucultyData.Instance.getDiffData(row).Nervous;
 			break;
 		case 2:
-			num = DiffucultyData.Instance.getDiffData(num3).Snirk;
+			rate = DiffucultyData.Instance.getDiffData(row).Snirk;
 			break;
 		}
-		int num4 = UnityEngine.Random.Range(1, 101);
+		int roll = UnityEngine.Random.Range(1, 101);
 		// A rate of zero never succeeds; otherwise it succeeds when a roll from 1 to 100 is at
 		// most the rate, so rate 30 gives 30%.
-		bool flag = (((float)num != 0f && (float)num4 <= (float)num) ? true : false);
-		if (flag)
+		bool success = rate != 0 && roll <= rate;
+		if (success)
 		{
 			reChoice();
 		}
@@ -157,7 +157,7 @@ public class AI_Hand_toPlayer : MonoBehaviour
 			nowUseAI.skill_success_Speak(1);
 			nowUseAI.FaceChange(isDoubt: true);
 		}
-		skillSuccess = flag;
+		skillSuccess = success;
 		skillUsed = true;
 		Clock.instance.StopClock();
 	}
@@ -215,7 +215,7 @@ public class AI_Hand_toPlayer : MonoBehaviour
 	private void checkPlayerHasCards()
 	{
 		// With one card left there is nothing to re-pick, so the skill phase is skipped.
-		MoreThanOne = ((_player.getCount() > 1) ? true : false);
+		MoreThanOne = _player.getCount() > 1;
 		if (!MoreThanOne)
 		{
 			skillUsed = true;

@@ -62,7 +62,7 @@ public class Card : MonoBehaviour
 
 	private void Awake()
 	{
-		thisIsAI = ((base.gameObject.name != "Player") ? true : false);
+		thisIsAI = base.gameObject.name != "Player";
 	}
 
 	private void isStart()
@@ -111,9 +111,9 @@ public class Card : MonoBehaviour
 			return;
 		}
 		// While a pair dissolves, layout waits until either of the two cards finishes its effect.
-		DestoryCard component = cardobj[m_DirtyIndexA].GetComponent<DestoryCard>();
-		DestoryCard component2 = cardobj[m_DirtyIndexB].GetComponent<DestoryCard>();
-		if (!component.IsRun || !component2.IsRun)
+		DestoryCard dissolveA = cardobj[m_DirtyIndexA].GetComponent<DestoryCard>();
+		DestoryCard dissolveB = cardobj[m_DirtyIndexB].GetComponent<DestoryCard>();
+		if (!dissolveA.IsRun || !dissolveB.IsRun)
 		{
 			isGetCard = true;
 			reSetPos();
@@ -180,7 +180,7 @@ public class Card : MonoBehaviour
 			{
 				if (myCard[j] == myCard[i])
 				{
-					int item = myCard[j];
+					int pairValue = myCard[j];
 					if (IsRunEffect)
 					{
 						cardobj[i].GetComponent<DestoryCard>().IsRun = true;
@@ -191,8 +191,8 @@ public class Card : MonoBehaviour
 					}
 					// List.Remove drops the first match, so calling it twice removes both copies
 					// of the pair.
-					myCard.Remove(item);
-					myCard.Remove(item);
+					myCard.Remove(pairValue);
+					myCard.Remove(pairValue);
 					breakAndCheck = true;
 				}
 				if (breakAndCheck && !m_DelaySetPos)
@@ -299,7 +299,6 @@ public class Card : MonoBehaviour
 	public Vector3 getCardPos(int choice)
 	{
 		Vector3 result = Vector3.zero;
-		Vector3 position = Vector3.zero;
 		switch (myCard.Count)
 		{
 		case 1:
@@ -323,8 +322,7 @@ public class Card : MonoBehaviour
 		}
 		// Returned point is raised 1.6 above the slot and fixed at z -7, the depth the opponent
 		// hand moves in.
-		position = new Vector3(result.x, result.y + 1.6f, -7f);
-		return position;
+		return new Vector3(result.x, result.y + 1.6f, -7f);
 	}
 
 	private IEnumerator Update_giveCard_delay(float time)
@@ -344,8 +342,7 @@ public class Card : MonoBehaviour
 
 	public void GiveOtherCard(int num)
 	{
-		int item = myCard[num];
-		myCard.Remove(item);
+		myCard.Remove(myCard[num]);
 		// Sprites refresh after 0.6 s, while positions update at once.
 		StartCoroutine(Update_giveCard_delay(0.6f));
 		reSetPos();
@@ -377,8 +374,7 @@ public class Card : MonoBehaviour
 		{
 			// For two cards a coin flip swaps them first; the loop below then still swaps each
 			// slot with a random one at or after it.
-			bool flag = ((UnityEngine.Random.Range(0, 2) != 0) ? true : false);
-			if (flag)
+			if (UnityEngine.Random.Range(0, 2) != 0)
 			{
 				int value = myCard[0];
 				myCard[0] = myCard[1];
@@ -388,9 +384,9 @@ public class Card : MonoBehaviour
 		for (int i = 0; i < myCard.Count; i++)
 		{
 			int index = UnityEngine.Random.Range(i, myCard.Count);
-			int value2 = myCard[i];
+			int value = myCard[i];
 			myCard[i] = myCard[index];
-			myCard[index] = value2;
+			myCard[index] = value;
 		}
 	}
 }

@@ -17,12 +17,12 @@ public class CardObj : MonoBehaviour
 		Card_content = _content;
 		if (_content == 8)
 		{
-			if (!(GhostParticles == null))
+			if (GhostParticles != null)
 			{
 				GhostParticles.gameObject.SetActive(true);
 			}
 		}
-		else if (!(GhostParticles == null))
+		else if (GhostParticles != null)
 		{
 			GhostParticles.gameObject.SetActive(false);
 		}
@@ -34,7 +34,7 @@ public class CardObj : MonoBehaviour
 	/// </summary>
 	private void OnDisable()
 	{
-		if (!(GhostParticles == null))
+		if (GhostParticles != null)
 		{
 			GhostParticles.gameObject.SetActive(false);
 		}

@@ -44,11 +44,10 @@ public class Choice : MonoBehaviour
 		// handled on later frames.
 		if (!isCallRand)
 		{
-			GameObject[] array = allHead;
-			foreach (GameObject obj in array)
+			foreach (GameObject head in allHead)
 			{
-				obj.GetComponent<RandomWhoToStart>().resetSetting();
-				obj.GetComponent<RandomWhoToStart>().StartRandom();
+				head.GetComponent<RandomWhoToStart>().resetSetting();
+				head.GetComponent<RandomWhoToStart>().StartRandom();
 			}
 			isCallRand = true;
 			return;
@@ -57,10 +56,9 @@ public class Choice : MonoBehaviour
 		// Clicks count only after the 2 second delay, so the cycling cannot be stopped at once.
 		if (Input.GetMouseButtonDown(0) && startDelay < 0f)
 		{
-			GameObject[] array2 = allHead;
-			foreach (GameObject obj2 in array2)
+			foreach (GameObject head in allHead)
 			{
-				obj2.GetComponent<RandomWhoToStart>().StopRandom();
+				head.GetComponent<RandomWhoToStart>().StopRandom();
 			}
 			isStart = true;
 			startDelay = 2f;

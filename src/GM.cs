@@ -99,7 +99,7 @@ public class GM : MonoBehaviour
 
 	public void ShareCard()
 	{
-		Card component = player.GetComponent<Card>();
+		Card playerCard = player.GetComponent<Card>();
 		if (real_RandomMode)
 		{
 			if (!one_AI_isDie)
@@ -109,7 +109,7 @@ public class GM : MonoBehaviour
 					switch (i % 3)
 					{
 					case 0:
-						component.setCard(pack[i]);
+						playerCard.setCard(pack[i]);
 						break;
 					case 1:
 						AIs[0].setCard(pack[i]);
@@ -130,7 +130,7 @@ public class GM : MonoBehaviour
 					switch (j)
 					{
 					case 0:
-						component.setCard(pack[k]);
+						playerCard.setCard(pack[k]);
 						break;
 					case 1:
 						AIs[alive_AI].setCard(pack[k]);
@@ -138,10 +138,9 @@ public class GM : MonoBehaviour
 					}
 				}
 			}
-			int num = Random.Range(0, 2);
-			if (num == 0)
+			if (Random.Range(0, 2) == 0)
 			{
-				component.setCard(8);
+				playerCard.setCard(8);
 			}
 			else
 			{
@@ -149,10 +148,10 @@ public class GM : MonoBehaviour
 			}
 			return;
 		}
-		int num2 = Random.Range(0, 3);
+		int playerRow = Random.Range(0, 3);
 		// Rotate so the three hands take distinct package rows: start 2 gives 2, 0, 1.
-		int num3 = ((num2 + 1 > 2) ? 0 : (num2 + 1));
-		int num4 = ((num3 + 1 > 2) ? 0 : (num3 + 1));
+		int ai1Row = (playerRow + 1 > 2) ? 0 : (playerRow + 1);
+		int ai2Row = (ai1Row + 1 > 2) ? 0 : (ai1Row + 1);
 		for (int l = 0; l < 3; l++)
 		{
 			for (int m = 0; m < 5; m++)
@@ -161,13 +160,13 @@ public class GM : MonoBehaviour
 				{
 				case 0:
 					// The pack has 8 entries, indices 0 to 7, so package indices stay in range.
-					component.setCard(pack[package[num2][m]]);
+					playerCard.setCard(pack[package[playerRow][m]]);
 					break;
 				case 1:
-					AIs[0].setCard(pack[package[num3][m]]);
+					AIs[0].setCard(pack[package[ai1Row][m]]);
 					break;
 				case 2:
-					AIs[1].setCard(pack[package[num4][m]]);
+					AIs[1].setCard(pack[package[ai2Row][m]]);
 					break;
 				}
 			}

@@ -89,10 +89,9 @@ public class PlayMakerStatusController : MonoBehaviour {
     public void Init()
     {
         setAI_style();
-        GameObject[] gm2 = GameObject.FindGameObjectsWithTag("AIs");
-        foreach (GameObject item in gm2)
+        foreach (GameObject ai in GameObject.FindGameObjectsWithTag("AIs"))
         {
-            item.GetComponent<AIcontroller>().AIface_Init();
+            ai.GetComponent<AIcontroller>().AIface_Init();
         }
 
         if (_gm != null)
@@ -129,21 +128,21 @@ public class PlayMakerStatusController : MonoBehaviour {
         }
      
         AIs_Mask[0].color = AIs_Mask[1].color = Color.white;
-        GameObject gm = Instantiate(allAI[n1], AI_1_Pos.position, Quaternion.identity) as GameObject;
+        GameObject ai1 = Instantiate(allAI[n1], AI_1_Pos.position, Quaternion.identity) as GameObject;
 
-        gm.transform.SetParent(AI_1_Pos);
-        gm.GetComponent<SpriteRenderer>().material = AIs_Mask[0];
-        if (gm.transform.childCount != 0)
+        ai1.transform.SetParent(AI_1_Pos);
+        ai1.GetComponent<SpriteRenderer>().material = AIs_Mask[0];
+        if (ai1.transform.childCount != 0)
         {
-            gm.transform.GetChild(0).gameObject.GetComponent<SpriteRenderer>().material = gm.GetComponent<SpriteRenderer>().material;
+            ai1.transform.GetChild(0).gameObject.GetComponent<SpriteRenderer>().material = ai1.GetComponent<SpriteRenderer>().material;
         }
 
-        GameObject gm2 = Instantiate(allAI[n2], AI_2_Pos.position, Quaternion.identity) as GameObject;
-        gm2.transform.SetParent(AI_2_Pos);
-        gm2.GetComponent<SpriteRenderer>().material = AIs_Mask[1];
-        if (gm2.transform.childCount != 0)
+        GameObject ai2 = Instantiate(allAI[n2], AI_2_Pos.position, Quaternion.identity) as GameObject;
+        ai2.transform.SetParent(AI_2_Pos);
+        ai2.GetComponent<SpriteRenderer>().material = AIs_Mask[1];
+        if (ai2.transform.childCount != 0)
         {
-            gm2.transform.GetChild(0).gameObject.GetComponent<SpriteRenderer>().material = gm2.GetComponent<SpriteRenderer>().material;
+            ai2.transform.GetChild(0).gameObject.GetComponent<SpriteRenderer>().material = ai2.GetComponent<SpriteRenderer>().material;
         }
 
         for (int i = 0; i < 4; i++) {
@@ -151,7 +150,7 @@ public class PlayMakerStatusController : MonoBehaviour {
         }
         // Flipping x mirrors the second AI to face the first, and y and z are forced to 1.5
         // whatever the prefab's scale.
-        gm2.transform.localScale = new Vector3(-gm2.transform.localScale.x , 1.5f,1.5f);
+        ai2.transform.localScale = new Vector3(-ai2.transform.localScale.x , 1.5f,1.5f);
     }
 
 
@@ -410,8 +409,7 @@ public class PlayMakerStatusController : MonoBehaviour {
     #endregion
 
     public bool check_AI_alive(int index) {
-        bool isAlive=  _gm.isAI_alive(index);
-        return isAlive;
+        return _gm.isAI_alive(index);
           
     }
 

@@ -22,7 +22,7 @@ public class makeCardAlpha : MonoBehaviour {
                 // 255, 133, 11, then -111 shows the card again, so there are three visible steps
                 // before it reappears.
                 alpha -= 122;
-                _color.a = alpha / 255.0f; ;
+                _color.a = alpha / 255.0f;
                 render.material.color = _color;
                 timer = time;
 
