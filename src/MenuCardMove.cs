@@ -21,7 +21,7 @@ public class MenuCardMove : MonoBehaviour {
 	void Start () 
     {
         // Beating the game raises the scroll limit from 3 to 5 positions.
-        if (UserDataHelper.Instatce.GetIntUserDataByKey("BeatTheGame") >= 1)
+        if (UserDataHelper.Instatce.GetIntUserDataByKey(UserDataHelper.BeatTheGame) >= 1)
         {
             m_MaxUpDownPos = 5;
         }

@@ -16,8 +16,8 @@ namespace UI
         /// </summary>
         void Awake()
         {
-            UserDataHelper.Instatce.SetIntUserDataByKey("BeatTheGame", 1);
-            UserDataHelper.Instatce.SetIntUserDataByKey("LookResetMessage", 0);
+            UserDataHelper.Instatce.SetIntUserDataByKey(UserDataHelper.BeatTheGame, 1);
+            UserDataHelper.Instatce.SetIntUserDataByKey(UserDataHelper.LookResetMessage, 0);
             if (Vedio != null)
             {
                 Vedio.SetActive(true);

@@ -33,8 +33,8 @@ namespace UI
 
             // Shown once after the game is beaten: the flag is set to 1, and EndingUI sets it back
             // to 0.
-            if (UserDataHelper.Instatce.GetIntUserDataByKey("BeatTheGame") >= 1 &&
-                UserDataHelper.Instatce.GetIntUserDataByKey("LookResetMessage") == 0 && 
+            if (UserDataHelper.Instatce.GetIntUserDataByKey(UserDataHelper.BeatTheGame) >= 1 &&
+                UserDataHelper.Instatce.GetIntUserDataByKey(UserDataHelper.LookResetMessage) == 0 && 
                 MessageBox != null)
             {
                 MessageBox.SetActive(true);
@@ -42,13 +42,13 @@ namespace UI
                 MessageBox.GetComponent<MessageBox>().MyText.text = Localization.Instance.GetLocalizationDataByID(572).Replace("\\n", System.Environment.NewLine);
                 MessageBox.GetComponent<MessageBox>().MyText.alignment = TextAnchor.MiddleCenter;
                 MessageBox.GetComponent<MessageBox>().SetModeActive(2);
-                UserDataHelper.Instatce.SetIntUserDataByKey("LookResetMessage", 1);
+                UserDataHelper.Instatce.SetIntUserDataByKey(UserDataHelper.LookResetMessage, 1);
             }
 
 
             // Reset is enabled only for players who have beaten the game and have at least 21
             // wins.
-            if (UserDataHelper.Instatce.GetIntUserDataByKey("BeatTheGame") >= 1)
+            if (UserDataHelper.Instatce.GetIntUserDataByKey(UserDataHelper.BeatTheGame) >= 1)
             {
                 if (UserDataHelper.Instatce.winCount >= 21)
                 {
@@ -130,7 +130,7 @@ namespace UI
         /// </summary>
         public void OnLanuageSelectBtn(int lanuage_number)
         {
-            UserDataHelper.Instatce.SetIntUserDataByKey("LanuageSelect", lanuage_number);
+            UserDataHelper.Instatce.SetIntUserDataByKey(UserDataHelper.LanuageSelect, lanuage_number);
             MessageBox.GetComponent<MessageBox>().MyText.text = Localization.Instance.GetLocalizationDataByID(595);
             MessageBox.GetComponent<MessageBox>().MyText.fontSize = 30;
             MessageBox.GetComponent<MessageBox>().SetModeActive(2);
