@@ -80,15 +80,15 @@ namespace UI
                 // white, otherwise black, and both get alpha 0 so something else must fade it in.
                 if ((UserDataHelper.Instatce.winCount / 2+1) * 2 > m_CurrHeadImageIndex)
                 {
-                    Color Test = Color.white;//檔案可見設為白色透明
-                    Test.a = 0.0f;
-                    m_HeadImage.color = Test;
+                    Color tint = Color.white;//檔案可見設為白色透明
+                    tint.a = 0.0f;
+                    m_HeadImage.color = tint;
                 }
                 else
                 {
-                    Color Test = Color.black;//檔案不可見設為黑色透明
-                    Test.a = 0.0f;
-                    m_HeadImage.color = Test;
+                    Color tint = Color.black;//檔案不可見設為黑色透明
+                    tint.a = 0.0f;
+                    m_HeadImage.color = tint;
                 }
                 
             }
